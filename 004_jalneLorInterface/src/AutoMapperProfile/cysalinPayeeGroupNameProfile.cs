@@ -6,12 +6,12 @@ namespace jalneLor.Interface.AutoMapperProfile
 {
     public class cysalinPayeeGroupNameProfile : Profile
     {
-        protected override void Configure()
+        public cysalinPayeeGroupNameProfile()
         {
-            Mapper.CreateMap<cysalinPayeeGroupNameX, cysalinPayeeGroupNameDTO>();
+            CreateMap<cysalinPayeeGroupNameX, cysalinPayeeGroupNameDTO>();
             // The reverse map lets transfer objects be turned back into stored entities; both
             // directions are registered when AutoMapper runs Configure.
-            Mapper.CreateMap<cysalinPayeeGroupNameDTO, cysalinPayeeGroupNameX>();
+            CreateMap<cysalinPayeeGroupNameDTO, cysalinPayeeGroupNameX>();
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Web.UI.WebControls;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using MyLibrary;
 using Core.BaseForm;
 using jalneLor.Web.ViewModels.FrmjalneLor_cysalinPayeeGroupName;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using MyLibrary;
 using MyLibrary.Plugin;
 using Core.BaseForm;
