@@ -4,7 +4,7 @@ using System.Web.UI;
 namespace MyLibrary
 {
     /// <summary>
-    /// Script sent with the current page's response, through its ScriptManager where it has one.
+    /// Script run when the current page's response loads.
     /// </summary>
     public static class JavaScriptExt
     {
@@ -15,8 +15,7 @@ namespace MyLibrary
 
         public static void RegisterStartupJS(string pKey, string pScript)
         {
-            Page page = (Page)HttpContext.Current.Handler;
-            ScriptManager.RegisterStartupScript(page, page.GetType(), pKey, pScript, true);
+            ((Page)HttpContext.Current.Handler).ClientScript.RegisterStartupScript(typeof(Page), pKey, pScript, true);
         }
     }
 }

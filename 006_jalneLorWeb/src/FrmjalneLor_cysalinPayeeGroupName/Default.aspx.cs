@@ -169,10 +169,7 @@ namespace jalneLor.Web.FrmjalneLor_cysalinPayeeGroupName
                 HyperLink select = row.FindControl("hlkSelect") as HyperLink;
                 if (select != null)
                 {
-                    // The lazy ".+?" matches only one character, so only the first digit of the
-                    // old index is swapped. For example, selectedIndex=12 with row 3 gives
-                    // selectedIndex=32.
-                    System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex("selectedIndex=.+?");
+                    System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex("selectedIndex=\\d*");
                     if (r.IsMatch(gotoPage))
                     {
                         // WIN=0 is removed so that the selection link does not carry it over.
@@ -190,16 +187,14 @@ namespace jalneLor.Web.FrmjalneLor_cysalinPayeeGroupName
                     if (PageBar.PageIndex == 0)
                     {
                         // After a new search the page index is reset to 0 in the link too, so
-                        // going back does not open a stale page. Like above, only the first digit
-                        // is replaced.
-                        System.Text.RegularExpressions.Regex r2 = new System.Text.RegularExpressions.Regex("pageIndex=.+?");
+                        // going back does not open a stale page.
+                        System.Text.RegularExpressions.Regex r2 = new System.Text.RegularExpressions.Regex("pageIndex=\\d*");
                         if (r2.IsMatch(target))
                             target = r2.Replace(target, "pageIndex=0");
                     }
 
-                    // The URL was decoded above and is encoded again here before it goes into the
-                    // link.
-                    select.NavigateUrl = Server.HtmlEncode(target);
+                    // The URL was decoded above; the link encodes it when it is rendered.
+                    select.NavigateUrl = target;
                 }
                 //設定listview資料選取狀態
                 if (PageBar.SelectedIndex == row.RowIndex)
