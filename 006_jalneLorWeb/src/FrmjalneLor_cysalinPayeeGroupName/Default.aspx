@@ -2,6 +2,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server">
+    <meta charset="utf-8" />
     <title>付款群組</title>
     <script src="../Scripts/MyLibraryJs.js"></script>
     <script>
