@@ -206,9 +206,9 @@ class Tds(Stream stream, string connectionString)
         }
         reply.WriteByte(0x81);
         reply.Write(((MemoryStream)columns.BaseStream).ToArray());
+        var w = new BinaryWriter(reply, Encoding.Unicode);
         foreach (var row in rows)
         {
-            var w = new BinaryWriter(reply, Encoding.Unicode);
             w.Write((byte)0xD1);
             for (int i = 0; i < row.Length; i++)
             {
@@ -242,8 +242,7 @@ class Tds(Stream stream, string connectionString)
     {
         string name;
         try { name = reader.GetDataTypeName(i).ToUpperInvariant(); } catch (InvalidOperationException) { name = ""; }
-        return name == "INT" ? "INT" : name.Contains("INT") ? "BIGINT" : name.Contains("DATE") ? "DATETIME"
- : "NVARCHAR";
+        return name == "INT" ? "INT" : name.Contains("INT") ? "BIGINT" : name.Contains("DATE") ? "DATETIME" : "NVARCHAR";
     }).ToArray();
 
     void ErrorToken(string message)

@@ -12,13 +12,11 @@ namespace Core.Repository
     /// </summary>
     public abstract class GenericADORepository<T> : IDisposable where T : new()
     {
-        private readonly DbProviderFactory _factory;
         private readonly DbConnection _connection;
 
         protected GenericADORepository(string pConnectionString, string pProviderName)
         {
-            _factory = DbProviderFactories.GetFactory(pProviderName);
-            _connection = _factory.CreateConnection();
+            _connection = DbProviderFactories.GetFactory(pProviderName).CreateConnection();
             _connection.ConnectionString = pConnectionString;
         }
 
