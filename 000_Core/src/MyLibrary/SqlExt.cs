@@ -8,21 +8,23 @@ namespace MyLibrary
     /// </summary>
     public static class SqlExt
     {
+        private const string Where = @"(WHERE 1 = 1\s)[\s\S]*?(\s+ORDER BY\s[\s\S]*)?$";
+
         public static string SelectExtension(this string pSQL, string pSELECT, string pWHERE, string pORDER)
         {
             pSQL = Replace(pSQL, @"(SELECT\s+(?:TOP 100 PERCENT\s+)?)[\s\S]*?(\s+FROM\s)", pSELECT);
-            pSQL = Replace(pSQL, @"(WHERE 1 = 1\s)[\s\S]*?(\s+ORDER BY\s[\s\S]*)?$", pWHERE);
+            pSQL = Replace(pSQL, Where, pWHERE);
             return Replace(pSQL, @"(ORDER BY\s)[\s\S]*?()$", pORDER);
         }
 
         public static string DeleteSqlExtension(this string pSQL, string pWHERE)
         {
-            return Replace(pSQL, @"(WHERE 1 = 1\s)[\s\S]*?()$", pWHERE);
+            return Replace(pSQL, Where, pWHERE);
         }
 
         public static string UpdateSqlExtension(this string pSQL, string pSET, string pWHERE)
         {
-            return Replace(Replace(pSQL, @"(\bSET\s)[\s\S]*?(\s+FROM\s)", pSET), @"(WHERE 1 = 1\s)[\s\S]*?()$", pWHERE);
+            return Replace(Replace(pSQL, @"(\bSET\s)[\s\S]*?(\s+FROM\s)", pSET), Where, pWHERE);
         }
 
         private static string Replace(string pSQL, string pPattern, string pPart)

@@ -31,9 +31,9 @@ namespace Core.Repository
             return Query(SelectSQL(), pEntity, null);
         }
 
-        public List<T> SelectAny(T pEntity, string pSELECT, string pWHERE, string pORDER, IDictionary<string, object> pValues = null)
+        public List<T> SelectAny(T pEntity, string pSELECT, string pWHERE, string pORDER)
         {
-            return Query(SelectAnySQL(pSELECT, pWHERE, pORDER), pEntity, pValues);
+            return Query(SelectAnySQL(pSELECT, pWHERE, pORDER), pEntity, null);
         }
 
         public int Insert(T pEntity)
@@ -46,9 +46,9 @@ namespace Core.Repository
             return Run(UpdateSQL(pSET, pWHERE), pEntity, pValues, command => command.ExecuteNonQuery());
         }
 
-        public int Delete(T pEntity, string pWHERE = null, IDictionary<string, object> pValues = null)
+        public int Delete(T pEntity, string pWHERE = null)
         {
-            return Run(DeleteSQL(pWHERE), pEntity, pValues, command => command.ExecuteNonQuery());
+            return Run(DeleteSQL(pWHERE), pEntity, null, command => command.ExecuteNonQuery());
         }
 
         public void Dispose()
