@@ -79,6 +79,10 @@ public class PayeeGroupTests : IClassFixture<PayeeGroupTests.FirstGroup>
         await browser.Get("Default.aspx?selectedIndex=1");
         Assert.Equal(["選", "V"], browser.Rows().Take(2).Select(r => r.Select));
 
+        // A multi-digit selectedIndex in the URL is replaced whole in each select link.
+        await browser.Get("Default.aspx?selectedIndex=12");
+        Assert.Contains("?selectedIndex=0\"", browser.Html);
+
         // A search from page 12 sends the select links back to page 0, the whole number replaced.
         await browser.Get("Default.aspx?pageIndex=12");
         await browser.Post("btnSearch", ("qrytsbPayeeGroupName", "選" + tag));
