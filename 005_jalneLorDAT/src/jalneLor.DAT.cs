@@ -25,7 +25,7 @@ namespace jalneLor.DAT
                             {
                                 // The next number is the current maximum plus one, so a maximum of
                                 // 41 gives 42.
-                                return Convert.ToInt32(reader["MaxNo"].ToString()) + 1;
+                                return Convert.ToInt32(reader["MaxNo"]) + 1;
                             }
                         }
                     }

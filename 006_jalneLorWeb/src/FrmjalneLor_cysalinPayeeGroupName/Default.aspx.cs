@@ -150,7 +150,6 @@ namespace jalneLor.Web.FrmjalneLor_cysalinPayeeGroupName
 
         protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            var gv = (GridView)sender;
             var row = e.Row;
             var data = row.DataItem as cysalinPayeeGroupNameDTO;
 
@@ -201,8 +200,7 @@ namespace jalneLor.Web.FrmjalneLor_cysalinPayeeGroupName
                     select.Text = "V";
 
                 // The group number is shown as the row tooltip.
-                var objectKey = data.cysalinPayeeGroupNo;
-                row.SetControlToolTip(objectKey.ToString());
+                row.SetControlToolTip(data.cysalinPayeeGroupNo);
             }
         }
         #endregion UIFunctions

@@ -120,9 +120,8 @@ namespace jalneLor.Web.FrmjalneLor_cysalinPayeeGroupName
 
         private void InitAllKeys()
         {
-            // The cast to object makes this a reference null check on the ViewState value.
-            Keys = (object)Keys != null ? Keys : new cysalinPayeeGroupNameX();
-            KeysOld = (object)KeysOld != null ? KeysOld : new cysalinPayeeGroupNameX();
+            Keys = Keys != null ? Keys : new cysalinPayeeGroupNameX();
+            KeysOld = KeysOld != null ? KeysOld : new cysalinPayeeGroupNameX();
 
             if (!IsPostBack)
             {
@@ -131,8 +130,8 @@ namespace jalneLor.Web.FrmjalneLor_cysalinPayeeGroupName
                 {
                     // Both come from the same query string, so they start equal; only Keys can
                     // drift later.
-                    Keys = (cysalinPayeeGroupNoQuery ?? "").GetDeserializeData<cysalinPayeeGroupNameX>();
-                    KeysOld = (cysalinPayeeGroupNoQuery ?? "").GetDeserializeData<cysalinPayeeGroupNameX>();
+                    Keys = cysalinPayeeGroupNoQuery.GetDeserializeData<cysalinPayeeGroupNameX>();
+                    KeysOld = cysalinPayeeGroupNoQuery.GetDeserializeData<cysalinPayeeGroupNameX>();
                 }
             }
         }
