@@ -177,9 +177,9 @@ namespace jalneLor.Web.FrmjalneLor_cysalinPayeeGroupName
                     else
                     {
                         string page = gotoPage.Replace("&WIN=0", "");
-                        var guion = (gotoPage.IndexOf("?") > -1) ? "&" : "?";
+                        var separator = (gotoPage.IndexOf("?") > -1) ? "&" : "?";
                         string targetRow = String.Format("selectedIndex={0}", row.RowIndex);
-                        target = page + guion + targetRow;
+                        target = page + separator + targetRow;
                     }
 
                     //200127 搜尋輸入條件後click返回按鈕會把pageindex帶回原本的頁面

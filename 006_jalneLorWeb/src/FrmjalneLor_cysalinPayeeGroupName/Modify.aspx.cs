@@ -125,13 +125,13 @@ namespace jalneLor.Web.FrmjalneLor_cysalinPayeeGroupName
 
             if (!IsPostBack)
             {
-                string cysalinPayeeGroupNoQuery = QueryString.GetValue("Keys", true);
-                if (!string.IsNullOrEmpty(cysalinPayeeGroupNoQuery))
+                string keysQuery = QueryString.GetValue("Keys", true);
+                if (!string.IsNullOrEmpty(keysQuery))
                 {
                     // Both come from the same query string, so they start equal; only Keys can
                     // drift later.
-                    Keys = cysalinPayeeGroupNoQuery.GetDeserializeData<cysalinPayeeGroupNameX>();
-                    KeysOld = cysalinPayeeGroupNoQuery.GetDeserializeData<cysalinPayeeGroupNameX>();
+                    Keys = keysQuery.GetDeserializeData<cysalinPayeeGroupNameX>();
+                    KeysOld = keysQuery.GetDeserializeData<cysalinPayeeGroupNameX>();
                 }
             }
         }
